@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Data.SQLite; 
 using System.Windows.Forms;
-using solroNo;
 
 namespace MyPage
 {

@@ -667,6 +667,7 @@ namespace mivoVio
                 // 32 bits.
                 WebTip.clsMini.BoxHwnd = this.Handle.ToInt32();
                 WebTip.clsMini.LoadPram();
+                startLeft = WebTip.clsMini.startLeft; startTop = WebTip.clsMini.startTop;
                 LoadSkinBox();
                 // -1 in both fields means no start position was given; if either one is set, both
                 // are applied.

@@ -1,5 +1,4 @@
 namespace mivoVio.WebTip {
-    using ryControls;
     using System;
     using System.Drawing;
     using System.Runtime.CompilerServices;

@@ -14,7 +14,6 @@ using ryUIStyle;
 using valraLia.Config;
 using DotNet.Utilities;
 using Model;
-using ryResource;
 
 using SQLLib;
 using SQLLib.db;
@@ -237,9 +236,8 @@ namespace valraLia.WebTip
                 var doc = new HtmlAgilityPack.HtmlDocument();
                 doc.LoadHtml(oldhtml);
 
-                // Selects only the "a" elements that are direct children of the document node, not
-                // links nested deeper.
-                HtmlNodeCollection nodeC = doc.DocumentNode.SelectNodes("*[name()='a']");
+                // Selects the "a" elements at any depth.
+                HtmlNodeCollection nodeC = doc.DocumentNode.SelectNodes("//*[name()='a']");
 
 
                 Dictionary<String, String> oldlist = new Dictionary<string, string>();
@@ -274,7 +272,7 @@ namespace valraLia.WebTip
                 var doc2 = new HtmlAgilityPack.HtmlDocument();
                 doc2.LoadHtml(newhtml);
 
-                nodeC = doc2.DocumentNode.SelectNodes("*[name()='a']");
+                nodeC = doc2.DocumentNode.SelectNodes("//*[name()='a']");
 
 
 
@@ -489,9 +487,8 @@ namespace valraLia.WebTip
                         {
                             //生成文本
                             var doc = new HtmlAgilityPack.HtmlDocument();
-                            // Watched text is searched in the body text of the stored, previous
-                            // HTML, not in newHtml.
-                            doc.LoadHtml(dr[TableWebTip.WebContent].ToString());
+                            // Watched text is searched in the body text of the page just fetched.
+                            doc.LoadHtml(newHtml);
                             HtmlNodeCollection nodeCollection = doc.DocumentNode.SelectNodes("/html/body");
                             string repstr = "";
                             if (nodeCollection != null && nodeCollection.Count > 0)
@@ -536,7 +533,7 @@ namespace valraLia.WebTip
                         {
 
                             var doc = new HtmlAgilityPack.HtmlDocument();
-                            doc.LoadHtml(dr[TableWebTip.WebContent].ToString());
+                            doc.LoadHtml(newHtml);
                             HtmlNodeCollection nodeCollection = doc.DocumentNode.SelectNodes("/html/body");
                             string repstr = "";
                             if (nodeCollection != null && nodeCollection.Count > 0)

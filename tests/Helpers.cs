@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Net;
@@ -8,6 +9,8 @@ using System.Windows.Forms;
 using Model;
 using SQLLib.db;
 using valraLia.Config;
+using valraLia.WebTip;
+using WebTip;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -92,13 +95,38 @@ namespace valraLia.Tests
                 new SQLiteParameter("@x", xml), new SQLiteParameter("@w", webContent) });
         }
 
-        public static object Column(clsDb db, string column)
+        public static object Row(clsDb db, string name, string column)
         {
             using (SQLiteCommand cmd = db.SQLite_cn.CreateCommand())
             {
-                cmd.CommandText = "SELECT " + column + " FROM " + TableWebTip.TableName;
+                cmd.CommandText = "SELECT " + column + " FROM " + TableWebTip.TableName + " WHERE sName=@n";
+                cmd.Parameters.AddWithValue("@n", name);
                 return cmd.ExecuteScalar();
             }
+        }
+
+        /// <summary>
+        /// Runs one CheckTip as the main window does, on another thread, with a window whose
+        /// handle takes the alerts; returns the alerts and the errors.
+        /// </summary>
+        public static List<string> Check(List<WebTipInfo> tips = null)
+        {
+            List<string> errors = new List<string>();
+            using (Form form = new Form())
+            {
+                IntPtr handle = form.Handle;
+                clsWebTip webTip = new clsWebTip(form);
+                webTip.OnWebChanged += (s, info) => tips.Add(info);
+                webTip.OnError += (s, id, name, url, errorStr) => errors.Add(name + ": " + errorStr);
+                Thread thread = new Thread(webTip.CheckTip);
+                thread.Start();
+                while (thread.IsAlive)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(5);
+                }
+            }
+            return errors;
         }
 
         /// <summary>

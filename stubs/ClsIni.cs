@@ -17,7 +17,7 @@ namespace ryCommon
 
         private List<string> ReadLines()
         {
-            return File.Exists(path) ? new List<string>(File.ReadAllLines(path, Encoding.UTF8)) : new List<string>();
+            return File.Exists(path) ? new List<string>(File.ReadAllLines(path, new UTF8Encoding(false))) : new List<string>();
         }
 
         private static bool IsSection(string line, string section)
@@ -90,7 +90,7 @@ namespace ryCommon
                 lines.Add("[" + section + "]");
                 lines.Add(line);
             }
-            File.WriteAllLines(path, lines.ToArray(), Encoding.UTF8);
+            File.WriteAllLines(path, lines.ToArray(), new UTF8Encoding(false));
         }
     }
 }

@@ -83,6 +83,7 @@ namespace valraLia.WebTip
 
         private void ctlMyPage1_OnPageChange(object sender, EventArgs e)
         {
+            lvWebTip.BeginUpdate();
             lvWebTip.Items.Clear();
             using (SQLiteCommand cmd = db.SQLite_cn.CreateCommand())
             {
@@ -97,6 +98,7 @@ namespace valraLia.WebTip
                     }
                 }
             }
+            lvWebTip.EndUpdate();
         }
 
         private void timerCheck_Tick(object sender, EventArgs e)
@@ -117,8 +119,14 @@ namespace valraLia.WebTip
             {
                 BeginInvoke(new Action(() =>
                 {
+                    // The list keeps its page and its scroll position.
+                    int top = lvWebTip.TopItem == null ? 0 : lvWebTip.TopItem.Index;
                     CountWebTip();
                     ctlMyPage1.GotoPageIndex(Math.Max(1, ctlMyPage1.GetCurrPageIndex()));
+                    if (top < lvWebTip.Items.Count)
+                    {
+                        lvWebTip.TopItem = lvWebTip.Items[top];
+                    }
                     checking = false;
                 }));
             }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -142,7 +143,7 @@ namespace valraLia.Tests
             idle = (s, e) =>
             {
                 Application.Idle -= idle;
-                Form main = Application.OpenForms["frmTipView"] ?? Application.OpenForms[0];
+                Form main = Application.OpenForms.OfType<frmTipView>().First();
                 new Thread(() =>
                 {
                     try { whileRunning(main); }

@@ -36,7 +36,7 @@ namespace valraLia.WebTip
             ctlMyPage1.Dock = DockStyle.Bottom;
             ctlMyPage1.OnPageChange += new EventHandler(ctlMyPage1_OnPageChange);
             timerCheck = new System.Windows.Forms.Timer(components);
-            timerCheck.Interval = 2000;
+            timerCheck.Interval = 5000;
             timerCheck.Tick += new EventHandler(timerCheck_Tick);
             Controls.Add(lvWebTip);
             Controls.Add(ctlMyPage1);

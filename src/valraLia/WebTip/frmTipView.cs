@@ -41,6 +41,7 @@ namespace valraLia.WebTip
             Controls.Add(lvWebTip);
             Controls.Add(ctlMyPage1);
             ClientSize = new Size(640, 400);
+            StartPosition = FormStartPosition.CenterScreen;
             Text = "网页监控";
             Load += new EventHandler(frmTipView_Load);
         }

@@ -112,6 +112,7 @@ namespace valraLia.Tests
         /// </summary>
         public static List<string> Check(List<WebTipInfo> tips = null)
         {
+            tips = tips ?? new List<WebTipInfo>();
             List<string> errors = new List<string>();
             using (Form form = new Form())
             {

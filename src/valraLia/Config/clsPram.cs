@@ -10,6 +10,7 @@ namespace valraLia.Config
     public class clsPram
     {
         public const string IniSection = "WebTip";
+        public const string IniIntervalKey = "WebTipInterval";
         public static string CommandStr = "";
         public static string IniPath = Path.Combine(Application.StartupPath, "setting.ini");
         public static string DbPath = Path.Combine(Application.StartupPath, "WebTip.db");
@@ -21,7 +22,7 @@ namespace valraLia.Config
 
         public static void LoadPram()
         {
-            WebTipInterval = new ClsIni(IniPath).ReadValue(IniSection, "WebTipInterval", 60);
+            WebTipInterval = new ClsIni(IniPath).ReadValue(IniSection, IniIntervalKey, 60);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace valraLia.Tests
     {
         private readonly HttpListener listener = new HttpListener();
         public volatile string Html = "<html><body></body></html>";
-        public volatile int Requests;
+        public volatile int Requests, Logins;
         public string LastCookie, LastLogin;
         public readonly string Url;
 
@@ -47,6 +47,7 @@ namespace valraLia.Tests
                 string body = Html;
                 if (ctx.Request.Url.AbsolutePath == "/login")
                 {
+                    Logins++;
                     LastLogin = ctx.Request.HttpMethod + " " + new StreamReader(ctx.Request.InputStream).ReadToEnd();
                     ctx.Response.AppendHeader("Set-Cookie", "sid=abc; path=/");
                     body = "ok";

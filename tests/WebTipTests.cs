@@ -169,5 +169,24 @@ namespace valraLia.Tests
                 Assert.Contains("cookieStr=\"sid=abc\"", (string)Helpers.Row(db, "p", "XML"));
             }
         }
+
+        [Fact]
+        public void ALoginIsKeptForItsInterval()
+        {
+            using (TestSite site = new TestSite())
+            {
+                var db = Helpers.NewFiles();
+                string login = "cookieHttp=\"true\" cookieUrl=\"" + site.Url + "login\" cookieinterval=\"3600\"";
+                Helpers.AddPage(db, "p", Xml(site.Url, login), "", DateTime.Now.AddSeconds(-1));
+                Helpers.Check();
+                Assert.Equal("sid=abc", site.LastCookie);
+                site.LastCookie = null;
+                db.ExecuteNonQuery("UPDATE WebTip SET NextTipTime='2000-01-01 00:00:00'", null);
+                Helpers.Check();
+                Assert.Equal(2, site.Requests);
+                Assert.Equal(1, site.Logins);
+                Assert.Equal("sid=abc", site.LastCookie);
+            }
+        }
     }
 }

@@ -435,9 +435,10 @@ namespace valraLia.WebTip
                                 HttpResult ret = helper.GetHtml(item);
                                 string html = ret.Html;
                                 cookie = ret.Cookie;
-                                // The new cookie is written back into stor, and it is persisted by
-                                // the UPDATE at the end of the loop.
+                                // The new cookie and the time of this login are written back into
+                                // stor, and they are persisted by the UPDATE at the end of the loop.
                                 stor.SetAttrValue("cookieStr", cookie);
+                                stor.SetAttrValue("cookietime", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                             }
                             catch (Exception e)
                             {

@@ -156,30 +156,19 @@ namespace valraLia.Tests
         }
 
         [Fact]
-        public void ALoginRowSendsTheCookieItGotWithThePageRequest()
+        public void ALoginRowSendsTheCookieItGotAndLogsInAgainOnlyAfterItsInterval()
         {
             using (TestSite site = new TestSite())
             {
                 var db = Helpers.NewFiles();
-                string login = "cookieHttp=\"true\" cookieUrl=\"" + site.Url + "login\" cookieMethod=\"1\" Postdata=\"user=me&amp;pwd=1\" cookieStr=\"old=1\"";
+                string login = "cookieHttp=\"true\" cookieUrl=\"" + site.Url + "login\" cookieMethod=\"1\" Postdata=\"user=me&amp;pwd=1\" cookieStr=\"old=1\" cookieinterval=\"3600\"";
                 Helpers.AddPage(db, "p", Xml(site.Url, login), "", DateTime.Now.AddSeconds(-1));
                 Helpers.Check();
                 Assert.Equal("POST user=me&pwd=1", site.LastLogin);
                 Assert.Equal("sid=abc", site.LastCookie);
                 Assert.Contains("cookieStr=\"sid=abc\"", (string)Helpers.Row(db, "p", "XML"));
-            }
-        }
 
-        [Fact]
-        public void ALoginIsKeptForItsInterval()
-        {
-            using (TestSite site = new TestSite())
-            {
-                var db = Helpers.NewFiles();
-                string login = "cookieHttp=\"true\" cookieUrl=\"" + site.Url + "login\" cookieinterval=\"3600\"";
-                Helpers.AddPage(db, "p", Xml(site.Url, login), "", DateTime.Now.AddSeconds(-1));
-                Helpers.Check();
-                Assert.Equal("sid=abc", site.LastCookie);
+                // Due again within the interval: no new login, the cookie it got is sent again.
                 site.LastCookie = null;
                 db.ExecuteNonQuery("UPDATE WebTip SET NextTipTime='2000-01-01 00:00:00'", null);
                 Helpers.Check();

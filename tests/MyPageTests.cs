@@ -128,12 +128,12 @@ namespace valraLia.Tests
         public void TheMSSQLSqlHasTheWhereAndTheOrderWhenGiven()
         {
             ctlMyPage page = Pager(120);
-            page.SetPageSQLByMSSQL("t", "v > 1", "order by v desc");
+            page.SetPageSQLByMSSQL("t", "v > 1", "v desc");
             page.GotoPageIndex(2);
             Assert.Equal("select * from (select *,(ROW_NUMBER() OVER(order by v desc))as myrow from t where v > 1) as t where t.myrow between 51 and 100", page.GetSQLText);
             page.SetPageSQLByMSSQL("t", "", "");
             Assert.Equal("select * from (select *,(ROW_NUMBER() OVER(order by id))as myrow from t) as t where t.myrow between 51 and 100", page.GetSQLText);
-            Assert.Equal("select count(*) from (select *,(ROW_NUMBER() OVER(order by v)) as myrow from t where v > 1) as t", page.GetPageCountSQLByMSSQL("t", "v > 1", "order by v"));
+            Assert.Equal("select count(*) from (select *,(ROW_NUMBER() OVER(order by v)) as myrow from t where v > 1) as t", page.GetPageCountSQLByMSSQL("t", "v > 1", "v"));
             Assert.Equal("select count(*) from (select *,(ROW_NUMBER() OVER(order by id)) as myrow from t) as t", page.GetPageCountSQLByMSSQL("t", "", ""));
         }
     }

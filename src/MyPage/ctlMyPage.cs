@@ -283,7 +283,7 @@ namespace MyPage
             
             if (OrderBySQL != "")
             {
-                sOrder = "(" + OrderBySQL + ")";
+                sOrder = "(order by " + OrderBySQL + ")";
             }
 
             // Uses the 1-based placeholders: page 3 at 50 per page selects rows 101 to 150.
@@ -313,7 +313,7 @@ namespace MyPage
 
             if (OrderBySQL != "")
             {
-                sOrder = "("+OrderBySQL+")";
+                sOrder = "(order by "+OrderBySQL+")";
             }
 
             // The count query keeps the numbering wrapper, so it needs the same id column when no

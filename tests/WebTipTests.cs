@@ -81,11 +81,11 @@ namespace valraLia.Tests
                 var db = Helpers.NewFiles();
                 site.Html = Page("<p>a red apple</p>");
                 // A new row: nothing stored yet.
-                Helpers.AddPage(db, "there", Xml(site.Url, "textItem=\"pear|red.*apple\"", "textItemPrompt"), "", DateTime.Now.AddSeconds(-1));
-                Helpers.AddPage(db, "missing", Xml(site.Url, "textItem=\"apple|kiwi\"", "natextItemPrompt"), "", DateTime.Now.AddSeconds(-1));
+                Helpers.AddPage(db, "there", Xml(site.Url, "textItem=\"pear|red*apple\"", "textItemPrompt"), "", DateTime.Now.AddSeconds(-1));
+                Helpers.AddPage(db, "missing", Xml(site.Url, "textItem=\"apple|a.red\"", "natextItemPrompt"), "", DateTime.Now.AddSeconds(-1));
                 var tips = new List<WebTipInfo>();
                 Helpers.Check(tips);
-                Assert.Equal(new[] { "there textItem red.*apple", "missing natextItem kiwi" }, tips.Select(t => t.name + " " + t.tipType + " " + t.tipText));
+                Assert.Equal(new[] { "there textItem red*apple", "missing natextItem a.red" }, tips.Select(t => t.name + " " + t.tipType + " " + t.tipText));
 
                 // The missing text is told once; a text that is gone is no longer reported.
                 site.Html = Page("<p>a pear</p>");

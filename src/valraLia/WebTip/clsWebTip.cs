@@ -138,11 +138,10 @@ namespace valraLia.WebTip
         /// <returns>True OR False</returns>
         public bool GetWildcardRegexString(string Str, string likeStr)
         {
-            // Only the characters [ ] + ( ) are escaped. Every other character, including *, keeps
-            // its regex meaning. For example "1+1" becomes the pattern "1\+1", and the match is
-            // case-insensitive.
-            Regex reg1 = new Regex(@"([][+()])", RegexOptions.IgnoreCase);
-            Regex reg = new Regex(reg1.Replace(likeStr, (m) => { return @"\" + m.Value; }), RegexOptions.IgnoreCase);
+            // * stands for any characters and every other character for itself: "1+1*" becomes
+            // the pattern "1\+1.*". The match is case-insensitive and need not cover all of Str.
+            Regex reg1 = new Regex(@"([][+()*.\\^$|?{}])", RegexOptions.IgnoreCase);
+            Regex reg = new Regex(reg1.Replace(likeStr, (m) => { return m.Value == "*" ? ".*" : @"\" + m.Value; }), RegexOptions.IgnoreCase);
             return reg.IsMatch(Str);
         }
 
@@ -705,6 +704,7 @@ namespace valraLia.WebTip
                 }
                 dr.Close();
                 cmd.Dispose();
+                conn.SQLite_cn.Close();
             }
             catch
             {

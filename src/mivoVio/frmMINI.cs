@@ -263,13 +263,13 @@ namespace mivoVio
                 FileStream fileStream = File.OpenRead(filePath);
                 int fileSize = 0;
                 fileSize = (int)fileStream.Length;
-                // The file is read fully into memory and decoded from a MemoryStream, so the
-                // returned Image does not depend on the FileStream closed below. Any failure
-                // returns defImage.
+                // The file is read fully into memory and the FileStream closed before the bytes are
+                // decoded from a MemoryStream, so a file that is no image is not left open. Any
+                // failure returns defImage.
                 byte[] tempBytes = new byte[fileSize];
                 fileStream.Read(tempBytes, 0, fileSize);
-                Image tempImage = System.Drawing.Image.FromStream(new MemoryStream(tempBytes));
                 fileStream.Close();
+                Image tempImage = System.Drawing.Image.FromStream(new MemoryStream(tempBytes));
                 return tempImage;
             }
             catch
@@ -401,17 +401,21 @@ namespace mivoVio
         private void ShowTip(string text, Color color, string tip)
         {
             // The count is drawn on a copy of main_Image, so the base skin stays clean for later
-            // redraws. Resetting iTimer restarts the countdown in timerWait_Tick.
+            // redraws, and the copy is freed once SetBits has drawn it. Resetting iTimer restarts
+            // the countdown in timerWait_Tick.
             Bitmap tImg = new Bitmap(main_Image);
             using (System.Drawing.Graphics gNew = System.Drawing.Graphics.FromImage(tImg))
+            using (StringFormat sf = new StringFormat())
+            using (Font font = new Font("隶书", WebTip.BoxSkin.FontSize, System.Drawing.FontStyle.Bold))
+            using (SolidBrush brush = new SolidBrush(color))
             {
                 gNew.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                StringFormat sf = new StringFormat();
                 sf.Alignment = StringAlignment.Center;
                 sf.LineAlignment = StringAlignment.Center;
-                gNew.DrawString(text, new Font("隶书", WebTip.BoxSkin.FontSize, System.Drawing.FontStyle.Bold), new SolidBrush(color), WebTip.BoxSkin.TextRect, sf);
+                gNew.DrawString(text, font, brush, WebTip.BoxSkin.TextRect, sf);
             }
             SetBits(tImg);
+            tImg.Dispose();
             toolTip1.SetToolTip(this, tip);
             iTimer = 0;
         }

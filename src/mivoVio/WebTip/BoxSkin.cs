@@ -31,7 +31,7 @@ namespace mivoVio.WebTip {
         public static Point StrToPoint(string point, Point defPoint) {
             // Expects "x,y", e.g. "10,20" gives Point(10,20); "10,20,30" has three parts and
             // returns defPoint.
-            string[] strArray = point.Split(new char[] { ',' });
+            string[] strArray = (point ?? "").Split(new char[] { ',' });
             if (strArray.Length == 2) {
                 try {
                     // Convert.ToInt32 fails on "1.5" or out-of-range text, which the catch turns
@@ -49,7 +49,7 @@ namespace mivoVio.WebTip {
         public static PointF StrToPointF(string point, PointF defPoint) {
             // Convert.ToSingle reads with the current culture, so "1.5" may not parse where comma
             // is the decimal mark.
-            string[] strArray = point.Split(new char[] { ',' });
+            string[] strArray = (point ?? "").Split(new char[] { ',' });
             if (strArray.Length == 2) {
                 try {
                     return new PointF(Convert.ToSingle(strArray[0]), Convert.ToSingle(strArray[1]));
@@ -64,7 +64,7 @@ namespace mivoVio.WebTip {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Rectangle StrToRectangle(string point, Rectangle defPoint) {
             // Order is left, top, width, height: "0,0,100,50" is a 100x50 rectangle at the origin.
-            string[] strArray = point.Split(new char[] { ',' });
+            string[] strArray = (point ?? "").Split(new char[] { ',' });
             if (strArray.Length == 4) {
                 try {
                     return new Rectangle(Convert.ToInt32(strArray[0]), Convert.ToInt32(strArray[1]), Convert.ToInt32(strArray[2]), Convert.ToInt32(strArray[3]));
@@ -80,7 +80,7 @@ namespace mivoVio.WebTip {
         public static RectangleF StrToRectangleF(string point, RectangleF defPoint) {
             // Exactly four parts are required; a trailing comma adds an empty fifth part and
             // returns defPoint.
-            string[] strArray = point.Split(new char[] { ',' });
+            string[] strArray = (point ?? "").Split(new char[] { ',' });
             if (strArray.Length == 4) {
                 try {
                     return new RectangleF(Convert.ToSingle(strArray[0]), Convert.ToSingle(strArray[1]), Convert.ToSingle(strArray[2]), Convert.ToSingle(strArray[3]));

@@ -146,7 +146,6 @@ namespace mivoVio
         public static extern int RegisterWindowMessage(string msg);
         private int uCallBackMsg;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RegisterAppBar(bool registered)
         {
             // Passing false registers the appbar with ABM_NEW and passing true removes it with
@@ -168,7 +167,6 @@ namespace mivoVio
                 SHAppBarMessage((int)ABMsg.ABM_REMOVE, ref abd);
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnClosing(CancelEventArgs e)
         {
             // haveHandle is cleared before the base close runs, so SetBits calls made during
@@ -177,7 +175,6 @@ namespace mivoVio
             base.OnClosing(e);
         }
         private bool haveHandle = false;
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnHandleCreated(EventArgs e)
         {
             InitializeStyles();
@@ -187,7 +184,6 @@ namespace mivoVio
 
         protected override CreateParams CreateParams
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 var cp = base.CreateParams;
@@ -198,14 +194,12 @@ namespace mivoVio
                 return cp;
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InitializeStyles()
         {
             this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
             this.SetStyle(ControlStyles.UserPaint, true);
             this.UpdateStyles();
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetBits(Bitmap bitmap)
         {
             // SetBits needs a live window handle for UpdateLayeredWindow; before OnHandleCreated,
@@ -255,7 +249,6 @@ namespace mivoVio
             }
         }
         private System.Drawing.Image main_Image;
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private Image LoadImgFromFile(string filePath, Image defImage)
         {
             try
@@ -277,7 +270,6 @@ namespace mivoVio
                 return defImage;
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private int LoadSkinBox(string SkinFileName)
         {
 
@@ -349,7 +341,6 @@ namespace mivoVio
                 return 0;
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private int LoadSkinBox()
         {
             if (LoadSkinBox(WebTip.clsMini.BoxSkinFileName) == 0)
@@ -357,7 +348,6 @@ namespace mivoVio
 
             return 1;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void LoadDefSkinBox()
         {
             this.BackColor = Color.White;
@@ -377,7 +367,6 @@ namespace mivoVio
         /// <param name="newW"></param>
         /// <param name="newH"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Bitmap ResizeImage(Bitmap bmp, int newW, int newH, int Mode)
         {
             try
@@ -397,7 +386,6 @@ namespace mivoVio
                 return null;
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ShowTip(string text, Color color, string tip)
         {
             // The count is drawn on a copy of main_Image, so the base skin stays clean for later
@@ -429,7 +417,6 @@ namespace mivoVio
             startLeft = -1;
             startTop = -1;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void LoadPram()
         {
             LoadSkinBox();
@@ -492,7 +479,6 @@ namespace mivoVio
 
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void StartHotKey()
         {
             try
@@ -506,7 +492,6 @@ namespace mivoVio
             }
         }
         private int HotKeyState = 0;
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void StopHotKey()
         {
             try
@@ -528,7 +513,6 @@ namespace mivoVio
         /// </summary>
         /// <param name="hwnd">非托管窗体句柄</param>
         /// <param name="value">true:显示图标 false:不显示图标</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ShowInTask(int hwnd, bool value)
         {
 
@@ -547,20 +531,17 @@ namespace mivoVio
 
         }
         #region Resource operations
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static System.Drawing.Image GetImage(string url)
         {
             return System.Drawing.Image.FromStream(Assembly.GetEntryAssembly().
                 GetManifestResourceStream(url));
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetText(string url)
         {
             return new StreamReader(Assembly.GetEntryAssembly().
                  GetManifestResourceStream(url)).ReadToEnd();
         }
         #endregion
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Boolean GetWildcardRegexString(string wildcardStr1, string wildcardStr)
         {
 
@@ -591,7 +572,6 @@ namespace mivoVio
             Shift = 4,
             WindowsKey = 8
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ExitApp()
         {
             // The window position is saved before hiding, so it can be restored later. Hiding does
@@ -599,7 +579,6 @@ namespace mivoVio
             mivoVio.WebTip.clsMini.SetWinPos(this.Left, this.Top);
             this.Hide();
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void 退出迷你界面ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ExitApp();
@@ -607,7 +586,6 @@ namespace mivoVio
         int highIndex;
 
         private delegate void dd2(Image tImage, string toolTipStr);
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void timer2_Tick(object sender, EventArgs e)
         {
             // Once a minute, at second 30, the blink restarts when alerts are waiting: highIndex
@@ -662,7 +640,6 @@ namespace mivoVio
         }
         #endregion
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void frmMINI_Load(object sender, EventArgs e)
         {
             try
@@ -695,23 +672,19 @@ namespace mivoVio
                 Close();
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void UpdateCount()
         {
 
             UpdateCount(WebTip.BoxSkin.TextColor);
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void UpdateCount(Color color)
         {
 
             ShowTip(WebTip.clsMini.TipList.Count.ToString(), color, "");
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void 显示主界面ToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void frmMINI_FormClosed(object sender, FormClosedEventArgs e)
         {
             StopHotKey();
@@ -719,7 +692,6 @@ namespace mivoVio
             RegisterAppBar(true);
             mivoVio.WebTip.clsMini.SetWinPos(this.Left, this.Top);
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void timerWait_Tick(object sender, EventArgs e)
         {
             iTimer++;
@@ -732,13 +704,11 @@ namespace mivoVio
                 toolTip1.SetToolTip(this, "ryRepeater Mon 双击查看提示,可拖动");
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void 设置ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             valraLia.Config.frmSetting p = new valraLia.Config.frmSetting();
             p.ShowDialog();
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void frmMINI_MouseMove(object sender, MouseEventArgs e)
         {
             if (isMouseDown)
@@ -748,7 +718,6 @@ namespace mivoVio
                 Location = mousePosition;
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void frmMINI_MouseUp(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
@@ -756,7 +725,6 @@ namespace mivoVio
                 isMouseDown = false;
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void frmMINI_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
@@ -769,7 +737,6 @@ namespace mivoVio
                 isMouseDown = true;
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void timerShowHide_Tick(object sender, EventArgs e)
         {
             if (this.WindowState == FormWindowState.Normal)
@@ -810,12 +777,10 @@ namespace mivoVio
             }
 
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void 退出本程序ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ExitApp();
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void GotoScreenCenter()
         {
             try
@@ -831,12 +796,10 @@ namespace mivoVio
             {
             }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void 立即屏幕居中显示ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             GotoScreenCenter();
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void frmMINI_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
@@ -849,7 +812,6 @@ namespace mivoVio
                     UpdateCount();
                 }
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void 全部显示提醒ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The loop counts down so that RemoveAt(i) never shifts an index that has not been

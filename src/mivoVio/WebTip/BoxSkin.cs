@@ -1,7 +1,6 @@
 namespace mivoVio.WebTip {
     using System;
     using System.Drawing;
-    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
     /// <summary>
@@ -14,7 +13,6 @@ namespace mivoVio.WebTip {
         public static RectangleF TextRect;
         public static int FontSize = 9;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Color StrToColor(string colorStr, Color defColor) {
             try {
                 // A name or hex form the converter rejects, or null, lands in the catch and yields
@@ -27,7 +25,6 @@ namespace mivoVio.WebTip {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Point StrToPoint(string point, Point defPoint) {
             // Expects "x,y", e.g. "10,20" gives Point(10,20); "10,20,30" has three parts and
             // returns defPoint.
@@ -45,7 +42,6 @@ namespace mivoVio.WebTip {
             return defPoint;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static PointF StrToPointF(string point, PointF defPoint) {
             // Convert.ToSingle reads with the current culture, so "1.5" may not parse where comma
             // is the decimal mark.
@@ -61,7 +57,6 @@ namespace mivoVio.WebTip {
             return defPoint;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Rectangle StrToRectangle(string point, Rectangle defPoint) {
             // Order is left, top, width, height: "0,0,100,50" is a 100x50 rectangle at the origin.
             string[] strArray = (point ?? "").Split(new char[] { ',' });
@@ -76,7 +71,6 @@ namespace mivoVio.WebTip {
             return defPoint;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static RectangleF StrToRectangleF(string point, RectangleF defPoint) {
             // Exactly four parts are required; a trailing comma adds an empty fifth part and
             // returns defPoint.

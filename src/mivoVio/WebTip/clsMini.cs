@@ -2,7 +2,6 @@ namespace mivoVio.WebTip {
     using ryCommon;
     using System.Collections.Generic;
     using System.Drawing.Drawing2D;
-    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
     using X4vckRISblwYfhcLu1;
 
@@ -16,7 +15,6 @@ namespace mivoVio.WebTip {
         public static List<Form> TipList = new List<Form>();
         public static frmMINI miniForm = new frmMINI();
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetWinPos(int left, int top) {
             ClsIni ini = new ClsIni(valraLia.Config.clsPram.IniPath);
             string section = yMs8kGHnxK8u8PsnAJ.D75ygOBQH(0x3e6);
@@ -24,7 +22,6 @@ namespace mivoVio.WebTip {
             ini.WriteIni(section, yMs8kGHnxK8u8PsnAJ.D75ygOBQH(0x408), top.ToString());
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LoadPram() {
             ClsIni ini = new ClsIni(valraLia.Config.clsPram.IniPath);
             string section = yMs8kGHnxK8u8PsnAJ.D75ygOBQH(0x3e6);

@@ -2,20 +2,17 @@ namespace valraLia.Properties {
     using System.CodeDom.Compiler;
     using System.ComponentModel;
     using System.Diagnostics;
-    using System.Runtime.CompilerServices;
 
     [DebuggerNonUserCode, GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     internal class Resources {
         private static System.Resources.ResourceManager resourceMan;
         private static System.Globalization.CultureInfo resourceCulture;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal Resources() {
         }
 
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         internal static System.Resources.ResourceManager ResourceManager {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get {
                 if (ReferenceEquals(resourceMan, null)) {
                     System.Resources.ResourceManager manager = new System.Resources.ResourceManager("valraLia.Properties.Resources", typeof(Resources).Assembly);
@@ -27,11 +24,9 @@ namespace valraLia.Properties {
 
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         internal static System.Globalization.CultureInfo Culture {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get {
                 return resourceCulture;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set {
                 resourceCulture = value;
             }

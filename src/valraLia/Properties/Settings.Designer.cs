@@ -1,13 +1,11 @@
 namespace valraLia.Properties {
     using System.CodeDom.Compiler;
-    using System.Runtime.CompilerServices;
 
     [GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "14.0.0.0")]
     internal sealed class Settings : System.Configuration.ApplicationSettingsBase {
         private static Settings defaultInstance = ((Settings)(System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
 
         public static Settings Default {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get {
                 return defaultInstance;
             }

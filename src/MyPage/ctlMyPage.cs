@@ -434,7 +434,7 @@ namespace MyPage
                 // this handler with a valid value; only that inner call raises OnPageChange.
                 if (m_CurrPageIndex > m_PageCount)
                 {
-                    m_CurrPageIndex = (int)m_PageCount;
+                    m_CurrPageIndex = m_PageCount;
 
                     if (m_PageCount == 0)
                     {
@@ -478,7 +478,7 @@ namespace MyPage
         {
              if (mPageIndex >= m_PageCount)
              {
-                m_CurrPageIndex = (int)m_PageCount;
+                m_CurrPageIndex = m_PageCount;
              }
              else
              {
@@ -499,7 +499,7 @@ namespace MyPage
             // 0.
             if (m_CurrPageIndex >= m_PageCount)
             {
-                m_CurrPageIndex = (int)m_PageCount;
+                m_CurrPageIndex = m_PageCount;
             }
             else
             {
@@ -545,7 +545,7 @@ namespace MyPage
             }
             else
             {
-                this.m_CurrPageIndex = (int)m_PageCount;
+                this.m_CurrPageIndex = m_PageCount;
             }
             
             ChangeState();

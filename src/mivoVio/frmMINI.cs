@@ -160,7 +160,7 @@ namespace mivoVio
                 // receive the shell's appbar notifications.
                 uCallBackMsg = RegisterWindowMessage("AppBarMessage");
                 abd.uCallbackMessage = uCallBackMsg;
-                uint ret = SHAppBarMessage((int)ABMsg.ABM_NEW, ref abd);
+                SHAppBarMessage((int)ABMsg.ABM_NEW, ref abd);
             }
             else
             {
@@ -254,16 +254,14 @@ namespace mivoVio
             try
             {
                 FileStream fileStream = File.OpenRead(filePath);
-                int fileSize = 0;
-                fileSize = (int)fileStream.Length;
+                int fileSize = (int)fileStream.Length;
                 // The file is read fully into memory and the FileStream closed before the bytes are
                 // decoded from a MemoryStream, so a file that is no image is not left open. Any
                 // failure returns defImage.
                 byte[] tempBytes = new byte[fileSize];
                 fileStream.Read(tempBytes, 0, fileSize);
                 fileStream.Close();
-                Image tempImage = System.Drawing.Image.FromStream(new MemoryStream(tempBytes));
-                return tempImage;
+                return System.Drawing.Image.FromStream(new MemoryStream(tempBytes));
             }
             catch
             {
@@ -452,7 +450,7 @@ namespace mivoVio
                     // For ABN_FULLSCREENAPP, an lParam of 1 means a full-screen window opened and
                     // anything else means it closed. The visibility from before is kept in
                     // thisVisible, so a window the user had hidden stays hidden afterwards.
-                    if ((IntPtr)m.LParam == (IntPtr)1)	//Run Full Screen
+                    if (m.LParam == (IntPtr)1)	//Run Full Screen
                     {
                         if (mivoVio.WebTip.clsMini.FullScreenHide)
                         {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
@@ -439,7 +438,7 @@ namespace valraLia.WebTip
                                 stor.SetAttrValue("cookieStr", cookie);
                                 stor.SetAttrValue("cookietime", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                             }
-                            catch (Exception e)
+                            catch (Exception)
                             {
 
                             }
@@ -447,9 +446,8 @@ namespace valraLia.WebTip
                     }
 
                     //取得页面内容
-                    string newHtml = "";
                     string url = stor.GetAttrValue("url");
-                    newHtml = clsWeb.GetPageContent(url, cookie);
+                    string newHtml = clsWeb.GetPageContent(url, cookie);
 
                     // If the login request fails, the exception is ignored and the page is fetched
                     // with the stored cookieStr.

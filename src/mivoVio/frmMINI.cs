@@ -540,12 +540,12 @@ namespace mivoVio
                  GetManifestResourceStream(url)).ReadToEnd();
         }
         #endregion
-        public Boolean GetWildcardRegexString(string wildcardStr1, string wildcardStr)
+        public Boolean GetWildcardRegexString(string str, string wildcardStr)
         {
 
             // The pattern is escaped before this point. It finds the escaped forms \* and \?; *
-            // becomes .* and ? becomes a single '.'. The match is not anchored, so wildcardStr1
-            // only needs to contain a match.
+            // becomes .* and ? becomes a single '.'. The match is not anchored, so str only
+            // needs to contain a match.
             Regex re = new Regex(@"(\\\*)|(\\\?)");
             Regex sfregex = new Regex(re.Replace(wildcardStr, new MatchEvaluator(m =>
             {
@@ -557,7 +557,7 @@ namespace mivoVio
                     return "."; 
                 return "\\" + m.Value;  
             })));
-            if (sfregex.IsMatch(wildcardStr1)) 
+            if (sfregex.IsMatch(str)) 
                 return true;
             return false;
         }
